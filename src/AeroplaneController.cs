@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AeroplaneController : MonoBehaviour {
+
+	public float m_MaxFuel;
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class GMAPool {
+
+	// One pool per prefab: every instance made from it, active or not.
+	private static Dictionary<Component, List<Component>> pools = new Dictionary<Component, List<Component>>();
+
+	public static T Create<T>(T prefab) where T : Component {
+
+		List<Component> pool;
+		if (!pools.TryGetValue(prefab, out pool))
+			pools[prefab] = pool = new List<Component>();
+
+		T item = (T)pool.Find(c => !c.gameObject.activeSelf);
+		if (item == null) {
+
+			item = Object.Instantiate(prefab);
+			pool.Add(item);
+		}
+		item.gameObject.SetActive(true);
+		return item;
+	}
+}
