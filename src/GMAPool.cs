@@ -8,15 +8,14 @@ public static class GMAPool {
 
 	public static T Create<T>(T prefab) where T : Component {
 
-		List<Component> pool;
-		if (!pools.TryGetValue(prefab, out pool))
-			pools[prefab] = pool = new List<Component>();
+		if (!pools.ContainsKey(prefab))
+			pools[prefab] = new List<Component>();
 
-		T item = (T)pool.Find(c => !c.gameObject.activeSelf);
+		T item = (T)pools[prefab].Find(c => !c.gameObject.activeSelf);
 		if (item == null) {
 
 			item = Object.Instantiate(prefab);
-			pool.Add(item);
+			pools[prefab].Add(item);
 		}
 		item.gameObject.SetActive(true);
 		return item;

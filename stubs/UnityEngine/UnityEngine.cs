@@ -1,6 +1,5 @@
-// A stand-in for the Unity engine, which is not on these machines: only the members the game's
-// scripts call, plus the engine's own part around them (AddComponent, SendMessage and Engine.Frame,
-// one frame of Awake, Start and Update). No rendering, physics or input.
+// A stand-in for the Unity engine: the members the game's scripts call, and the engine's own part
+// around them (Engine.Frame runs a frame). No rendering, physics or input.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -11,7 +10,7 @@ namespace UnityEngine {
 	public class Object {
 
 		public static T Instantiate<T>(T original) where T : Object {
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+			GameObject source = (original as Component)?.gameObject ?? original as GameObject;
 			GameObject copy = (GameObject)source.MemberwiseClone();
 			copy.components = source.components.Select(c => (Component)c.MemberwiseClone()).ToList();
 			foreach (Component c in copy.components) {
@@ -19,7 +18,8 @@ namespace UnityEngine {
 				if (c is Transform t) t.children = new();
 			}
 			Engine.scene.Add(copy);
-			return original is GameObject ? (T)(Object)copy : (T)(Object)copy.components[source.components.IndexOf((Component)(Object)original)];
+			int index = source.components.IndexOf(original as Component);
+			return (T)(index < 0 ? copy : (Object)copy.components[index]);
 		}
 
 		public static void Destroy(Object obj) => Engine.scene.Remove(obj as GameObject);
@@ -32,7 +32,7 @@ namespace UnityEngine {
 		internal static List<GameObject> scene = new();
 		static HashSet<Component> awoken = new(), started = new();
 
-		// Loading a scene leaves the objects of the last one behind.
+		// Drops the last scene's objects, as loading a scene does.
 		public static void NewScene() => scene.Clear();
 
 		public static void Frame(float seconds = 0.02f) {
@@ -63,15 +63,12 @@ namespace UnityEngine {
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
 		public T AddComponent<T>() where T : Component, new() {
-			T component = new T();
-			component.gameObject = this;
+			T component = new T { gameObject = this };
 			components.Add(component);
 			return component;
 		}
 
-		public void SendMessage(string method) {
-			foreach (Component c in components.ToArray()) Engine.Call(c, method);
-		}
+		public void SendMessage(string method) => components.ToList().ForEach(c => Engine.Call(c, method));
 	}
 
 	public class Component : Object {
@@ -88,7 +85,7 @@ namespace UnityEngine {
 	public class Transform : Component {
 
 		public Vector3 position;
-		// Euler angles in degrees, applied as the engine does: z, then x, then y.
+		// Euler angles in degrees, turned z, then x, then y.
 		public Vector3 rotation;
 		internal List<Transform> children = new();
 
@@ -123,8 +120,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static System.Random random = new();
-		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+		public static float Range(float min, float max) => min + System.Random.Shared.NextSingle() * (max - min);
 	}
 
 	public static class Time {
@@ -144,7 +140,7 @@ namespace UnityEngine {
 
 	public static class PlayerPrefs {
 		static Dictionary<string, int> ints = new();
-		public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out int value) ? value : defaultValue;
+		public static int GetInt(string key, int defaultValue = 0) => ints.GetValueOrDefault(key, defaultValue);
 		public static void SetInt(string key, int value) => ints[key] = value;
 		public static void DeleteAll() => ints.Clear();
 	}
