@@ -69,7 +69,8 @@ public static class Scenes {
 			string[] word = line.Split(' ', 2).Append("").ToArray();
 			float seconds = 0;
 			if (line == "" || line == "buy" || word[0] == "select") {
-				if (line == "buy") menu.Buy();
+				// A hidden button takes no clicks.
+				if (line == "buy" && menu.btnBuy.gameObject.activeSelf) menu.Buy();
 				if (word[0] == "select") menu.ElementSelected((object)Item(word[1]) ?? word[1]);
 				Console.WriteLine(ShopView());
 			} else if (line == "fly") {
