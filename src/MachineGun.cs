@@ -16,7 +16,7 @@ public class MachineGun : MonoBehaviour {
 		if (shoot)
 		{
 			timer += Time.deltaTime;
-			if (timer >= rof )
+			if (timer >= rof && (unlimitedAmmo || ammo > 0))
 			{
 				bullet = GMAPool.Create(bulletPref);
 				Vector3 dir = transform.forward;

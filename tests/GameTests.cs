@@ -84,6 +84,7 @@ public class GameTests {
 
 		Engine.Frame(0.1f);
 		Assert.True(first.transform.position.x > 5);
+		Engine.Frame(0.1f);
 		gun.Fire(false);
 		Assert.Equal("ammo 0 | bullets in flight 2 | gun sound False", GunView());
 
