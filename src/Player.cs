@@ -20,7 +20,7 @@ public class Player : MonoBehaviour {
 
 	void Crash() {
 
-		GameObject explosion = (GameObject) Instantiate (explosionPrefab);
+		GameObject explosion = Instantiate (explosionPrefab);
 		explosion.transform.position = transform.position;
 		// Destroy takes effect at frame end, so the counter and game-over lines below still run.
 		Destroy(gameObject);
